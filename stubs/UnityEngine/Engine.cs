@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float timeScale = 1f;
-		public static float deltaTime { get { return 0.02f * timeScale; } } // one frame is 0.02 s
+		public static float deltaTime => 0.02f * timeScale; // one frame is 0.02 s
 	}
 
 	public enum KeyCode { UpArrow }
@@ -19,15 +19,15 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static string[] held = { }, down = { };
-		public static float GetAxis(string axisName) { return axisName != "Horizontal" ? 0f : (GetKey("right") ? 1f : 0f) - (GetKey("left") ? 1f : 0f); }
-		public static bool GetKey(string name) { return held.Contains(name); }
-		public static bool GetKey(KeyCode key) { return GetKey(key.ToString().Replace("Arrow", "").ToLower()); }
-		public static bool GetKeyDown(string name) { return down.Contains(name); }
+		public static float GetAxis(string axisName) => axisName != "Horizontal" ? 0f : (GetKey("right") ? 1f : 0f) - (GetKey("left") ? 1f : 0f);
+		public static bool GetKey(string name) => held.Contains(name);
+		public static bool GetKey(KeyCode key) => GetKey(key.ToString().Replace("Arrow", "").ToLower());
+		public static bool GetKeyDown(string name) => down.Contains(name);
 	}
 
 	public static class GUI
 	{
-		public static List<string> drawn = new List<string>(); // what the last OnGUI drew
+		public static List<string> drawn = new(); // what the last OnGUI drew
 		internal static Vector3? click;
 		public static string TextField(Rect position, string text, int maxLength)
 		{
@@ -76,11 +76,11 @@ namespace UnityEngine
 
 	public static class Engine // the host's side
 	{
-		public static Dictionary<string, Action> levels = new Dictionary<string, Action>(); // level builders by name
-		public static List<GameObject> objects = new List<GameObject>(); // the scene
+		public static Dictionary<string, Action> levels = new(); // level builders by name
+		public static List<GameObject> objects = new(); // the scene
 		public static bool quit;
 		internal static string next;
-		static List<(MonoBehaviour owner, IEnumerator routine, float wake)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
+		static List<(MonoBehaviour owner, IEnumerator routine, float wake)> routines = new();
 
 		public static void Load(string name)
 		{
@@ -100,7 +100,6 @@ namespace UnityEngine
 				GUI.click = i == 0 ? click : null;
 				Frame();
 			}
-			Input.held = Input.down = new string[0];
 		}
 
 		static void Frame()
@@ -160,9 +159,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Collider[] Colliders() { return objects.Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToArray(); }
+		internal static Collider[] Colliders() => objects.Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToArray();
 
-		static MonoBehaviour[] Behaviours() { return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray(); }
+		static MonoBehaviour[] Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
 
 		static void Each(string message)
 		{

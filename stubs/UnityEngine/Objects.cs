@@ -16,7 +16,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public Transform transform;
-		internal List<Component> components = new List<Component>();
+		internal List<Component> components = new();
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -30,30 +30,25 @@ namespace UnityEngine
 			return component;
 		}
 		public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value)
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
+		public Renderer renderer => GetComponent<Renderer>();
+		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray())
 				Engine.Send(behaviour, methodName, value);
 		}
-		public static GameObject Find(string name) { return Engine.objects.Find(o => o.name == name); }
+		public static GameObject Find(string name) => Engine.objects.Find(o => o.name == name);
 	}
 
 	public class Component : Object
 	{
 		public GameObject gameObject;
-		public Transform transform { get { return gameObject.transform; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
-		public string tag { get { return gameObject.tag; } }
+		public Transform transform => gameObject.transform;
+		public Rigidbody rigidbody => gameObject.rigidbody;
+		public string tag => gameObject.tag;
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
+	public class Behaviour : Component { public bool enabled = true; }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -72,7 +67,7 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Quaternion rotation = Quaternion.identity;
-		public Matrix4x4 localToWorldMatrix { get { return new Matrix4x4 { rotation = rotation, position = position }; } }
+		public Matrix4x4 localToWorldMatrix => new Matrix4x4 { rotation = rotation, position = position };
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 forward = Vector3.Normalize(worldPosition - position);
@@ -83,7 +78,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public static Camera main { get { return Engine.objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
+		public static Camera main => Engine.objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 	}
 
 	public enum ForceMode { Force }
@@ -93,7 +88,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float mass = 1f;
 		public bool useGravity = true;
-		internal HashSet<Collider> touching = new HashSet<Collider>(); // triggers it overlaps
+		internal HashSet<Collider> touching = new(); // triggers it overlaps
 		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force * (0.02f / mass); }
 	}
 
@@ -101,12 +96,9 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector3 size = new Vector3(1f, 1f, 1f);
-		internal Vector3 min { get { return transform.position - 0.5f * size; } }
-		internal Vector3 max { get { return transform.position + 0.5f * size; } }
-		internal bool Overlaps(Collider o)
-		{
-			return min.x < o.max.x && o.min.x < max.x && min.y < o.max.y && o.min.y < max.y && min.z < o.max.z && o.min.z < max.z;
-		}
+		internal Vector3 min => transform.position - 0.5f * size;
+		internal Vector3 max => transform.position + 0.5f * size;
+		internal bool Overlaps(Collider o) => min.x < o.max.x && o.min.x < max.x && min.y < o.max.y && o.min.y < max.y && min.z < o.max.z && o.min.z < max.z;
 	}
 
 	public class Texture : Object { }
@@ -115,18 +107,11 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+		Dictionary<string, Texture> textures = new();
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { return textures[propertyName]; }
+		public Texture GetTexture(string propertyName) => textures[propertyName];
 	}
 
-	public class Renderer : Component
-	{
-		public Material material = new Material();
-	}
-
-	public class GUITexture : Behaviour
-	{
-		public Texture texture;
-	}
+	public class Renderer : Component { public Material material = new Material(); }
+	public class GUITexture : Behaviour { public Texture texture; }
 }
