@@ -29,7 +29,7 @@ namespace UnityEngine
 			components.Add(component);
 			return component;
 		}
-		public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public void SendMessage(string methodName, object value = null)
