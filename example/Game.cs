@@ -74,7 +74,7 @@ public static class Game
 		}
 	}
 
-	static Texture2D[] Textures(params string[] names) { return names.Select(n => new Texture2D { name = n }).ToArray(); } // blank placeholders
+	static Texture2D[] Textures(params string[] names) => names.Select(n => new Texture2D { name = n }).ToArray(); // blank placeholders
 
 	static GUITexture Overlay(string name, Texture texture)
 	{

@@ -140,7 +140,9 @@ namespace UnityEngine
 					body.velocity.y -= 9.81f * dt;
 				t.position = t.position + body.velocity * dt;
 				var box = body.gameObject.GetComponent<Collider>();
-				foreach (var other in box == null ? new Collider[0] : Colliders())
+				if (box == null)
+					continue;
+				foreach (var other in Colliders())
 				{
 					bool overlaps = other != box && box.Overlaps(other);
 					if (!other.isTrigger && overlaps && body.velocity.y <= 0f && t.position.y > other.max.y)

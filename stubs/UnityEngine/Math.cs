@@ -22,7 +22,7 @@ namespace UnityEngine
 			return length > 1e-5f ? a * (1f / length) : new Vector3();
 		}
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + Math.Clamp(t, 0f, 1f) * (b - a);
-		public override string ToString() { return FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1})"); }
+		public override string ToString() => FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1})");
 	}
 
 	public struct Vector4
