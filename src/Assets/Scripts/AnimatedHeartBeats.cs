@@ -29,14 +29,14 @@ public class AnimatedHeartBeats : MonoBehaviour {
             }
             heartScreen.texture = heartArray [index];
             // wait depending on the animation frame, the system is in systole or in diastole
-            float waitTIme;
+            float waitTime;
             if (index == 0) {
-                    waitTIme = dilatedTime; // a complete beating
+                    waitTime = dilatedTime; // a complete beating
             }
             else{
-                    waitTIme = contractedTime; // a half beating
+                    waitTime = contractedTime; // a half beating
             }
-            yield return new WaitForSeconds(waitTIme);// modify animation speed
+            yield return new WaitForSeconds(waitTime);// modify animation speed
             } // beating loop
             yield break;
         } // update tiling
@@ -71,14 +71,14 @@ public class AnimatedHeartTextures : MonoBehaviour {
             textPresenter.renderer.material.SetTexture("_MainTex", heartArray [index]);
             print("Beat233");
             // wait depending on the animation frame, the system is in systole or in diastole
-            float waitTIme;
+            float waitTime;
             if (index == 0) {
-                waitTIme = dilatedTime; // a complete beating
+                waitTime = dilatedTime; // a complete beating
             }
             else{
-                waitTIme = contractedTime; // a half beating
+                waitTime = contractedTime; // a half beating
             }
-            yield return new WaitForSeconds(waitTIme);// modify animation speed.
+            yield return new WaitForSeconds(waitTime);// modify animation speed.
         } // beating loop
         yield break;
     } // update tiling

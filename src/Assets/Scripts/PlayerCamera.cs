@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerCamera : MonoBehaviour {
 
 	public GameObject target;
-	private float relativeHeigth = 1f;	// Y direction camera distance from player.
+	private float relativeHeight = 1f;	// Y direction camera distance from player.
 	private float zDistance = 3f;		// backwards camera distance from player.
 	
 	private float dampSpeed = 3.0f;
@@ -18,7 +18,7 @@ public class PlayerCamera : MonoBehaviour {
 		filterVelocity = Vector3.Lerp(filterVelocity, target.rigidbody.velocity, Time.deltaTime * dampSpeed);
 		filterVelocity.y = 0.2f * filterVelocity.y;			// mitigate vertical bumps
 		// Compute relative camera position and make it world
-		Vector3 relativeVector = new Vector3(0f, relativeHeigth, -zDistance);
+		Vector3 relativeVector = new Vector3(0f, relativeHeight, -zDistance);
 		
 		if(Vector3.Dot(filterVelocity, filterVelocity) > 0.1f)
 		{
