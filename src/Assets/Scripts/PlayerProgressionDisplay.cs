@@ -56,7 +56,7 @@ public class PlayerProgressionDisplay : MonoBehaviour
 	{
 		timeElapsed += Time.deltaTime;
 		
-		var idx = (timeElapsed < maxTime) ? Mathf.FloorToInt(((float)brideFrames) * timeElapsed / maxTime) : brideFrames-1;
+		var idx = (timeElapsed < maxTime) ? Mathf.FloorToInt(brideFrames * timeElapsed / maxTime) : brideFrames-1;
 		if(brideIndex != idx)
 		{
 			brideIndex = idx;
